@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+    [Fact]
+    public void SaveWritesCountersFlagsAndVolumesThatLoadReadsBack()
+    {
+        SaveManager manager = new SaveManager();
+        SaveData data = manager.Load();
+        Assert.Equal(0.3f, data.BGMvolume);
+        Assert.Equal(100, data.playData.Length);
+        data.playData[manager.playdataDictionary["jumpcnt"]] = 42;
+        data.achievements[manager.AchievementsDictionary["consectivedeath10"]] = true;
+        data.achievementsnew[manager.AchievementsDictionary["antigravity"]] = true;
+        data.SEvolume = 0.25f;
+        manager.Save(data);
+
+        SaveData loaded = manager.Load();
+        Assert.Equal(42, loaded.playData[1]);
+        Assert.True(loaded.achievements[1]);
+        Assert.True(loaded.achievementsnew[57]);
+        Assert.Equal(0.25f, loaded.SEvolume);
+        Assert.Equal(0.3f, loaded.BGMvolume);
+    }
+}
