@@ -45,6 +45,7 @@ public class GuardController : MonoBehaviour
         // cooldown.
         if(Input.GetMouseButtonDown(1) && -guardtime > guardblank){
             guardtime = guardframe;
+            SE.guarddeplaymentse();
         }
         guardtime -= Time.deltaTime;
 
