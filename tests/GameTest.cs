@@ -33,6 +33,25 @@ public abstract class GameTest
         Run(0.1f);
     }
 
+    /// <summary>Runs frame by frame until the condition holds, for at most the given seconds.</summary>
+    protected static bool Until(Func<bool> condition, float seconds = 30)
+    {
+        float end = Time.time + seconds;
+        while (!condition() && Time.time < end) Run(1 / 60f);
+        return condition();
+    }
+
+    protected static GameObject[] Named(string name) => Engine.SceneObjects.Where(o => o.name == name).ToArray();
+
+    /// <summary>Changes the save as an earlier session would have left it.</summary>
+    protected static void ChangeSave(Action<SaveData, SaveManager> change)
+    {
+        SaveManager manager = new SaveManager();
+        SaveData data = manager.Load();
+        change(data, manager);
+        manager.Save(data);
+    }
+
     protected string[] Printed(string what) => log.ToString().Split('\n').Where(l => l.Contains(what)).ToArray();
 
     protected static SaveData Saved() => new SaveManager().Load();
