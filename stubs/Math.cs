@@ -43,7 +43,6 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float z;
-        public static Quaternion identity => new Quaternion();
         public static Quaternion AngleAxis(float angle, Vector3 axis) => new Quaternion { z = axis.z < 0 ? -angle : angle };
         public override string ToString() => $"{z:F1}";
     }

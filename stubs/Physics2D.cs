@@ -156,6 +156,5 @@ namespace UnityEngine
         }
 
         static float Dot(Vector2 u, Vector2 v) => u.x * v.x + u.y * v.y;
-
     }
 }
