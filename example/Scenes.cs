@@ -190,7 +190,7 @@ public static class Scenes
             entry.AddComponent<AchievementsTextController>();
             Shadow(entry.AddComponent<UIImageDropShadow>(), "Shadows");
             Ui("Mark", entry.transform, entry.transform.position.x, 700, 80, 80).AddComponent<Image>();
-            GameObject label = Ui("Label", entry.transform, entry.transform.position.x, 500, 260, 100);
+            GameObject label = Ui("Label", entry.transform, entry.transform.position.x, 600, 260, 100);
             label.AddComponent<TextMeshProUGUI>().text = key;
             label.AddComponent<AchievementsTextPos>().slippage = new Vector3(0, -100, 0);
         }

@@ -252,6 +252,7 @@ namespace UnityEngine
             behaviours.Clear();
             doomed.Clear();
             for (int button = 0; button < 3; button++) Input.SetMouseButton(button, false);
+            Input.mousePosition = Vector3.zero;
             Input.EndFrame();
             frame = 0;
         }

@@ -56,6 +56,7 @@ public class GameSessionTests : GameTest
         Run(0.5f);
         Assert.True(body.velocity.x > 0);
         Assert.True(GameObject.Find("Main Camera").transform.position.x > 0);
+        Assert.True((GameObject.Find("GuardEfect").transform.position - player.transform.position).magnitude < 0.2f);
 
         Do("mouse", "400", "400");
         Do("click", "left");
@@ -70,6 +71,11 @@ public class GameSessionTests : GameTest
         Assert.Equal(3, player.continuousjumpcnts);
         Assert.False(player.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(3, Printed("jumpSE").Length);
+        Run(1.5f);
+        Do("click", "left");
+        Run(2 / 60f);
+        Assert.Equal(4, player.jumpcnts);
+        Assert.Equal(3, player.continuousjumpcnts);
 
         player.HP = 0;
         Run(3);
@@ -90,7 +96,12 @@ public class GameSessionTests : GameTest
         Assert.False(ray.GetComponent<BoxCollider2D>().enabled);
 
         int live = 0;
-        while (ray) { Run(1 / 60f); if (ray && ray.GetComponent<BoxCollider2D>().enabled) live++; }
+        while (ray)
+        {
+            Run(1 / 60f);
+            if (ray && ray.GetComponent<BoxCollider2D>().enabled && ++live == 4)
+                Assert.Equal(new Vector3(0.3f, 0, 0), Get<CamaeraController>("Main Camera").vibrationvec);
+        }
         Assert.Equal(4, live);
         Assert.Single(Printed("raylaunchSE"));
         Assert.Equal(1, player.raycnts);
@@ -135,6 +146,9 @@ public class GameSessionTests : GameTest
         Run(2 / 60f);
         Assert.True(guard.guardtime > 0);
         Assert.Single(Printed("guarddeplaymentSE"));
+        Transform efect = GameObject.Find("GuardEfect").transform;
+        Assert.True((efect.position - player.transform.position).magnitude < 0.05f);
+        Assert.InRange(efect.localScale.x, 2, 3);
         Assert.False(gauge.activeSelf);
         Assert.True(Until(() => player.guardcnts == 1, 0.3f));
         Assert.Equal(7, player.HP);
@@ -195,8 +209,17 @@ public class GameSessionTests : GameTest
             Vector3 p = o.transform.position;
             Assert.InRange(p.x, -9.5f, 9.5f);
             Assert.Equal((int)(p.y + 4.5f), o.GetComponent<ObstacleController>().number);
-            Assert.False(System.Math.Abs(p.x) < 0.5f && p.y < -3.5f, "the middle cell of row 0 is kept free");
         }
+        ObustacleGenerator full = new GameObject("FullGenerator").AddComponent<ObustacleGenerator>();
+        full.ObstaclePrefab = Get<ObustacleGenerator>("ObstacleGenerator").ObstaclePrefab;
+        full.quantity = 19 * 9;
+        full.grid = new Vector2(19, 9);
+        full.minsize = 0.3f;
+        Run(1 / 60f);
+        GameObject[] filled = Named("Obstacle(Clone)").Except(obstacles).ToArray();
+        Assert.Equal(19 * 9 - 1, filled.Length);
+        Assert.DoesNotContain(filled, o => System.Math.Abs(o.transform.position.x) < 0.5f && o.transform.position.y < -3.5f);
+        foreach (GameObject o in filled.Append(full.gameObject)) UnityEngine.Object.Destroy(o);
 
         Do("mouse", "960", "110");
         player = Get<PlayerController>("Player");
@@ -241,7 +264,8 @@ public class GameSessionTests : GameTest
         Run(0.5f);
         Assert.Equal(0, bar.position.y);
         Run(1.5f);
-        Assert.Equal(-10.2f / 60 * Get<TimeSquareController>("TimeSquare").time, bar.position.y, 0.001f);
+        Assert.Equal(1.1f, Get<TimeSquareController>("TimeSquare").time, 0.02f);
+        Assert.Equal(-10.2f / 60 * 1.1f, bar.position.y, 0.005f);
         Assert.True(bar.position.y < 0);
         Get<PlayerController>("Player").HP = 0;
         Run(0.1f);

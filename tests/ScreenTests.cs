@@ -99,18 +99,23 @@ public class ScreenTests : GameTest
     public void PracticeArenaFiresBeamsOnTheLeftAndThePlayerJumpsGuardsAndIsHit()
     {
         Load("MenuScene");
+        Do("mouse", "556", "540");
         MenuPlayerScript player = Get<MenuPlayerScript>("Player");
         Assert.True(Until(() => Named("Ray(Clone)").Length > 0, 3));
         Vector3 ray = Named("Ray(Clone)")[0].transform.position;
         Assert.InRange(ray.x, -6, -2);
         Assert.InRange(ray.y, -2, 2);
 
+        Rigidbody2D body = player.GetComponent<Rigidbody2D>();
+        float speed = body.velocity.x;
         Do("mouse", "200", "800");
+        Run(0.3f);
+        Assert.True(body.velocity.x < speed - 2);
         Do("click", "left");
         Do("click", "right");
         Run(2 / 60f);
         Assert.Equal(1, player.jumpcnts);
-        Assert.True(player.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(body.velocity.y > 5);
         Assert.True(player.guardf);
         Assert.Equal(Color.yellow, player.GetComponent<SpriteRenderer>().color);
         Assert.True(Until(() => player.HP < 7, 10));
@@ -173,7 +178,7 @@ public class ScreenTests : GameTest
         Assert.Equal(start - 500, list.position.x);
         Assert.Equal(600, list.position.y);
         Assert.Equal(500 / length, bar.value, 0.0001f);
-        Assert.Equal(list.GetChild(0).position.x, label.position.x);
+        Assert.Equal(list.GetChild(0).position + new Vector3(0, -100, 0), label.position);
         Do("mouse", "1900", "650");
         Run(2 / 60f);
         Assert.Equal(0, bar.value);
@@ -189,7 +194,15 @@ public class ScreenTests : GameTest
         Do("mouse", "1900", "100");
         Run(2 / 60f);
         Assert.Equal(start - length, list.position.x);
+        Do("release", "left");
+        Run(1 / 60f);
+        Do("mouse", "1000", "700");
+        Do("press", "left");
+        Run(1 / 60f);
+        Do("mouse", "100", "700");
+        Run(2 / 60f);
         Assert.Equal(1, bar.value);
+        Assert.Equal(start - length, list.position.x);
     }
 
     [Fact]
