@@ -83,11 +83,7 @@ public static class Scenes
         MenuRaygeneratorController generator = Make("RayGenerator").AddComponent<MenuRaygeneratorController>();
         generator.RayPrefab = Ray<MenuRayController>();
         generator.maxspan = 2; generator.minspan = 1;
-        GameObject guardEfect = Make("GuardEfect");
-        guardEfect.transform.localScale = new Vector3(3, 3, 1);
-        guardEfect.AddComponent<ParticleSystem>();
-        guardEfect.AddComponent<MenuGuardEfectController>();
-        Make("DamageEfect").AddComponent<ParticleSystem>().gameObject.AddComponent<DamageEfectController>();
+        Effects<MenuGuardEfectController>();
         Body("Floor", -4, -3.5f, 9, 1);
         Body("Ceiling", -4, 3.5f, 9, 1);
         Body("LeftWall", -8.5f, 0, 1, 8);
@@ -122,11 +118,7 @@ public static class Scenes
         guard.guardframe = 0.3f; guard.guardblank = 1;
         Shadow(player.AddComponent<SpriteDropShadow>());
 
-        Make("DamageEfect").AddComponent<ParticleSystem>().gameObject.AddComponent<DamageEfectController>();
-        GameObject guardEfect = Make("GuardEfect");
-        guardEfect.transform.localScale = new Vector3(3, 3, 1);
-        guardEfect.AddComponent<ParticleSystem>();
-        guardEfect.AddComponent<GuardEfectController>();
+        Effects<GuardEfectController>();
         GameObject abilityEfect = Make("AbilityEfect");
         abilityEfect.AddComponent<SpriteRenderer>();
         AbilityController ability = abilityEfect.AddComponent<AbilityController>();
@@ -240,6 +232,16 @@ public static class Scenes
     }
 
     static GameObject Make(string name) => new GameObject(name);
+
+    /// <summary>The damage effect and the guard effect (scale 3) that follow the player.</summary>
+    static void Effects<TGuardEfect>() where TGuardEfect : MonoBehaviour, new()
+    {
+        Make("DamageEfect").AddComponent<ParticleSystem>().gameObject.AddComponent<DamageEfectController>();
+        GameObject guardEfect = Make("GuardEfect");
+        guardEfect.transform.localScale = new Vector3(3, 3, 1);
+        guardEfect.AddComponent<ParticleSystem>();
+        guardEfect.AddComponent<TGuardEfect>();
+    }
 
     static GameObject Ui(string name, Transform parent, float x, float y, float width, float height)
     {

@@ -133,10 +133,11 @@ namespace UnityEngine
             normal = Vector2.zero;
             depth = float.MaxValue;
             Vector2 between = (Vector2)b.position - (Vector2)a.position;
-            foreach (Vector2 axis in Axes(a).Concat(Axes(b)))
+            Vector2[] ownA = Axes(a), ownB = Axes(b);
+            foreach (Vector2 axis in ownA.Concat(ownB))
             {
                 float distance = Dot(between, axis);
-                float overlap = Radius(a, axis) + Radius(b, axis) - Math.Abs(distance);
+                float overlap = Radius(a, ownA, axis) + Radius(b, ownB, axis) - Math.Abs(distance);
                 if (overlap < -Skin) return false;
                 if (overlap < depth) { depth = overlap; normal = distance < 0 ? axis * -1 : axis; }
             }
@@ -149,9 +150,8 @@ namespace UnityEngine
             return new[] { new Vector2((float)Math.Cos(r), (float)Math.Sin(r)), new Vector2(-(float)Math.Sin(r), (float)Math.Cos(r)) };
         }
 
-        static float Radius(Transform t, Vector2 axis)
+        static float Radius(Transform t, Vector2[] own, Vector2 axis)
         {
-            Vector2[] own = Axes(t);
             return Math.Abs(t.localScale.x) / 2 * Math.Abs(Dot(own[0], axis)) + Math.Abs(t.localScale.y) / 2 * Math.Abs(Dot(own[1], axis));
         }
 
