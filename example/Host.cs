@@ -55,7 +55,8 @@ public static class Host
 
     public static void Execute(params string[] command)
     {
-        string name = command.Length > 1 ? command[1] : "";
+        bool valued = command[0] == "slider" || command[0] == "scrollbar";
+        string name = string.Join(" ", command.Skip(1).Take(command.Length - (valued ? 2 : 1)));
         int button = Array.IndexOf(buttons, name);
         GameObject target = Engine.SceneObjects.FirstOrDefault(o => o.name == name);
         Wiring wiring = target?.GetComponent<Wiring>();
@@ -84,11 +85,11 @@ public static class Host
                 Show(target);
                 return;
             case "slider" when target?.GetComponent<Slider>() != null:
-                target.GetComponent<Slider>().value = Number(command[2]);
+                target.GetComponent<Slider>().value = Number(command[^1]);
                 wiring?.change?.Invoke();
                 return;
             case "scrollbar" when target?.GetComponent<Scrollbar>() != null:
-                target.GetComponent<Scrollbar>().value = Number(command[2]);
+                target.GetComponent<Scrollbar>().value = Number(command[^1]);
                 wiring?.change?.Invoke();
                 return;
             case "click" when wiring?.click != null && target.activeInHierarchy:
