@@ -16,13 +16,12 @@ public static class Host
     static readonly string[] buttons = { "left", "right", "middle" };
     static readonly List<int> releaseNext = new List<int>();
 
-    /// <summary>Starts the game afresh: the save lives in dataPath, copied from the shipped one when missing.</summary>
-    public static void Start(string dataPath, int seed)
+    /// <summary>Starts the game afresh: the shipped save is in dataPath, and the game saves to persistentDataPath.</summary>
+    public static void Start(string persistentDataPath, int seed)
     {
-        Directory.CreateDirectory(dataPath);
-        string save = Path.Combine(dataPath, "savedata.json");
-        if (!File.Exists(save)) File.Copy(Path.Combine(AppContext.BaseDirectory, "Assets", "savedata.json"), save);
-        Application.dataPath = dataPath;
+        Directory.CreateDirectory(persistentDataPath);
+        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Assets");
+        Application.persistentDataPath = persistentDataPath;
         Engine.Reset();
         UnityEngine.Random.InitState(seed);
         Scenes.Register();

@@ -70,7 +70,7 @@ public class GameDirector : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Keeps counting after the session ends, so the 60-second branch below runs again on every
+        // Keeps counting after the session ends, so the 60-second branch below is reached on every
         // later frame.
         delta += Time.deltaTime;
         // gof makes this block run once: at the first frame past one second, play, beams and music
@@ -87,25 +87,23 @@ public class GameDirector : MonoBehaviour
             //BGM
             BGM.playmusic();
         }
-        // Reached every frame from 60 seconds on; only the gameoverf check keeps a dead player
-        // from also clearing.
+        // Reached every frame from 60 seconds on; the gameoverf check keeps a dead player from
+        // also clearing, and the gameclearf check makes the clear happen once.
         if(delta >= 60f){
             rayf = false;
             gamef = false;
-            if(!gameoverf){
+            if(!gameoverf && !gameclearf){
                 gameclearf = true;
                 GameObject.Find("GameClearSet").GetComponent<MoveOffScreen>().startmovef = true;
-                // Runs on every frame past 60 seconds while no game over is set, so the clear
-                // count and victory music are repeated each frame, not added once.
                 save.playData[manager.playdataDictionary["gameclearcnt"]]++;
                 //BGM
                 BGM.victorymusic();
             }
         }
 
-        // gameclearf blocks a late death from turning a clear into a game over; before the clear
-        // this also repeats each frame while HP stays at or below zero.
-        if(GameObject.Find("Player").GetComponent<PlayerController>().HP <= 0 && !gameclearf){
+        // gameclearf blocks a late death from turning a clear into a game over; gameoverf makes the
+        // game over happen once.
+        if(GameObject.Find("Player").GetComponent<PlayerController>().HP <= 0 && !gameclearf && !gameoverf){
             GameObject.Find("GameOverSet").GetComponent<MoveOffScreen>().startmovef = true;
             gamef = false;
             gameoverf = true;

@@ -24,9 +24,9 @@ public class GuardEfectController : MonoBehaviour
     void Update()
     {
         if(!GameObject.Find("GameDirector").GetComponent<GameDirector>().gamef){
-            // Sends the effect away when play stops, but the lines below move it back to the
-            // player the same frame.
+            // Sends the effect away while play is stopped.
             gameObject.transform.position = new Vector3(5000f, 5000f, 0f);
+            return;
         }
 
 

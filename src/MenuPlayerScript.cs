@@ -90,7 +90,7 @@ public class MenuPlayerScript : MonoBehaviour
             Vector2 vec= vec2 - vec1;
             vec /= vec.magnitude;
             vec *= damageimpact;
-            rigit2D.AddForce(-vec);
+            rigit2D.AddForce(vec);
             GameObject.Find("DamageEfect").GetComponent<ParticleSystem>().Play();
             HP--;
             jumpcnt = 0;

@@ -27,9 +27,9 @@ public class MenuRaygeneratorController : MonoBehaviour
         delta += Time.deltaTime;
         total += Time.deltaTime;
 
-        // The interval goes linearly from maxspan to minspan over 60 seconds and keeps falling
-        // after that. Once it drops to zero or below, a ray spawns every frame.
-        span = (minspan - maxspan) / 60 * total + maxspan;
+        // The interval goes linearly from maxspan to minspan over 60 seconds and stays at minspan
+        // after that.
+        span = Mathf.Max(minspan, (minspan - maxspan) / 60 * total + maxspan);
         
         if (delta > span)
         {

@@ -135,9 +135,8 @@ public class ObustacleGenerator : MonoBehaviour
 
         if (delta > RecoveryRimit)
         {
-            // Picks from 0 to quantity−1, but obstacles hold row indices, so a value at or beyond
-            // the row count never matches any obstacle.
-            RecoveryNumber = Random.Range(0, quantity);
+            // Picks a row, as obstacles hold their row index.
+            RecoveryNumber = Random.Range(0, (int)grid.y);
             delta = 0;
         }
 

@@ -217,7 +217,7 @@ public class PlayerController : MonoBehaviour
 
             dif *= damageimpact;
 
-            rigit2D.AddForce(-dif);
+            rigit2D.AddForce(dif);
             
             GameObject.Find("DamageEfect").GetComponent<ParticleSystem>().Play();
 

@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Stores the save file as JSON under Application.dataPath. It also holds the name-to-index maps
-/// for stats and achievements.
+/// Stores the save file as JSON under Application.persistentDataPath. It also holds the
+/// name-to-index maps for stats and achievements.
 /// </summary>
 public class SaveManager : MonoBehaviour
 {
@@ -97,8 +97,8 @@ public class SaveManager : MonoBehaviour
 
     public void Save(SaveData save)
     {
-        // dataPath depends on the platform, and on some builds it may be read-only.
-        FilePath = Application.dataPath + "/" + FileName;
+        // persistentDataPath stays writable on every platform, where dataPath may be read-only.
+        FilePath = Application.persistentDataPath + "/" + FileName;
         
         string json = JsonUtility.ToJson(save);
         
@@ -114,9 +114,11 @@ public class SaveManager : MonoBehaviour
 
     public SaveData Load()
     {
-        FilePath = Application.dataPath + "/" + FileName;
+        FilePath = Application.persistentDataPath + "/" + FileName;
+        // Until the first save, the file shipped under dataPath is read.
+        if (!File.Exists(FilePath)) FilePath = Application.dataPath + "/" + FileName;
         
-        // Throws if the file does not exist. Callers must handle the first run.
+        // Throws if neither file exists.
         StreamReader rd = new StreamReader(FilePath);
         string json = rd.ReadToEnd();
         rd.Close();

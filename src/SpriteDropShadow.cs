@@ -40,4 +40,19 @@ public class SpriteDropShadow : MonoBehaviour
         copy.transform.localScale = transform.localScale;
         copy.transform.rotation = transform.rotation;
     }
+
+    // The shadow is shown, hidden and removed with its original. The clone's disabled copy of this
+    // script has no shadow of its own, and neither has the original before Start.
+    void OnEnable()
+    {
+        if (copy) copy.SetActive(true);
+    }
+    void OnDisable()
+    {
+        if (copy) copy.SetActive(false);
+    }
+    void OnDestroy()
+    {
+        if (copy) Destroy(copy);
+    }
 }

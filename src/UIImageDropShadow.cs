@@ -33,4 +33,19 @@ public class UIImageDropShadow : MonoBehaviour
         copy.transform.position = transform.position + slippage;
         copy.transform.localScale = transform.localScale;
     }
+
+    // The shadow is shown, hidden and removed with its original. The clone's disabled copy of this
+    // script has no shadow of its own, and neither has the original before Start.
+    void OnEnable()
+    {
+        if (copy) copy.SetActive(true);
+    }
+    void OnDisable()
+    {
+        if (copy) copy.SetActive(false);
+    }
+    void OnDestroy()
+    {
+        if (copy) Destroy(copy);
+    }
 }

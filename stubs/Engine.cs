@@ -59,7 +59,15 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public void SetActive(bool value) => active = value;
+
+        /// <summary>Started behaviours that stop or start running hear OnDisable or OnEnable.</summary>
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            if (!value) Engine.Notify(this, "OnDisable");
+            active = value;
+            if (value) Engine.Notify(this, "OnEnable");
+        }
 
         public T GetComponent<T>()
         {
@@ -189,8 +197,10 @@ namespace UnityEngine
 
     public static class Application
     {
-        /// <summary>Set by the host: the folder that holds the save.</summary>
+        /// <summary>Set by the host: the folder that holds the shipped save.</summary>
         public static string dataPath = ".";
+        /// <summary>Set by the host: the writable folder that holds the player's save.</summary>
+        public static string persistentDataPath = ".";
         public static int targetFrameRate;
         public static string loadedLevelName { get; internal set; }
     }
@@ -280,13 +290,21 @@ namespace UnityEngine
                 if (b.started && Live(b)) Send(b, "Update");
             }
             Physics2D.Step();
-            foreach (GameObject go in doomed.ToList()) Remove(go);
-            doomed.Clear();
+            // A behaviour's OnDestroy may doom more objects, and they go in the same frame.
+            while (doomed.Count > 0) { GameObject go = doomed[0]; doomed.RemoveAt(0); Remove(go); }
             Input.EndFrame();
             frame++;
         }
 
         static bool Live(MonoBehaviour b) => b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy;
+
+        static IEnumerable<MonoBehaviour> Started(GameObject root) =>
+            Tree(root).SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(b => b.started).ToList();
+
+        internal static void Notify(GameObject root, string message)
+        {
+            foreach (MonoBehaviour b in Started(root)) if (Live(b)) Send(b, message);
+        }
 
         internal static void Send(MonoBehaviour b, string message, params object[] args)
         {
@@ -303,6 +321,8 @@ namespace UnityEngine
 
         internal static void Remove(GameObject go)
         {
+            if (go.destroyed) return;
+            foreach (MonoBehaviour b in Started(go)) Send(b, "OnDestroy");
             go.transform.parent = null;
             foreach (GameObject o in Tree(go)) { o.destroyed = true; o.inScene = false; objects.Remove(o); }
             behaviours.RemoveAll(b => b.gameObject.destroyed);

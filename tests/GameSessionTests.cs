@@ -40,6 +40,7 @@ public class GameSessionTests : GameTest
         Run(1);
         Assert.InRange(GameObject.Find("GameClearSet").transform.position.y, 539, 541);
         Assert.Single(Printed("Play VictoryBGM"));
+        Assert.Equal(1, director.save.playData[7]);
         Get<PlayerController>("Player").HP = 0;
         Run(1);
         Assert.True(GameObject.Find("GameOverSet").transform.position.y < 0);

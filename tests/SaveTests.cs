@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,8 @@ public class SaveTests : GameTest
         data.achievementsnew[manager.AchievementsDictionary["antigravity"]] = true;
         data.SEvolume = 0.25f;
         manager.Save(data);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "savedata.json")));
+        Assert.Equal(1f, JsonUtility.FromJson<SaveData>(File.ReadAllText(Path.Combine(Application.dataPath, "savedata.json"))).SEvolume);
 
         SaveData loaded = manager.Load();
         Assert.Equal(42, loaded.playData[1]);

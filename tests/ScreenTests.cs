@@ -120,6 +120,8 @@ public class ScreenTests : GameTest
         Assert.Equal(Color.yellow, player.GetComponent<SpriteRenderer>().color);
         Assert.True(Until(() => player.HP < 7, 10));
         Assert.True(Get<ParticleSystem>("DamageEfect").isPlaying);
+        Run(122);
+        Assert.InRange(Named("Ray(Clone)").Length, 1, 3);
     }
 
     [Fact]
@@ -266,6 +268,13 @@ public class ScreenTests : GameTest
         Run(2);
         Assert.True((player.transform.position + new Vector3(0.1f, -0.1f, 0) - shadow.transform.position).magnitude < 0.2f);
         Assert.Equal(player.transform.localScale, shadow.transform.localScale);
+        player.SetActive(false);
+        Assert.False(shadow.activeSelf);
+        player.SetActive(true);
+        Assert.True(shadow.activeSelf);
+        UnityEngine.Object.Destroy(Named("Obstacle(Clone)")[0]);
+        Run(1 / 60f);
+        Assert.Equal(Named("Obstacle(Clone)").Length + 1, shadows.childCount);
 
         Load("AchievementsScene");
         Transform uiShadows = GameObject.Find("Shadows").transform;
