@@ -33,9 +33,9 @@ public class MenuRayController : MonoBehaviour
         Vector2 vp = this.transform.position;
         vp -= vpp;
 
-        // Atan2(x, y) gives the angle from the +Y axis, and 57.29578 converts radians to degrees;
-        // the minus sign makes the ray's local Y axis point away from the player.
-        zrotation = Mathf.Atan2(vp.x,vp.y) * 57.29578f * -1;
+        // Atan2(x, y) gives the angle from the +Y axis; the minus sign makes the ray's local Y axis
+        // point away from the player.
+        zrotation = Mathf.Atan2(vp.x,vp.y) * Mathf.Rad2Deg * -1;
 
         Quaternion rotation = Quaternion.AngleAxis(zrotation,Vector3.forward);
 

@@ -36,7 +36,7 @@ public class RayController : MonoBehaviour
         Vector2 vp = this.transform.position;
         vp -= vpp;
 
-        zrotation = Mathf.Atan2(vp.x,vp.y) * 57.29578f * -1;
+        zrotation = Mathf.Atan2(vp.x,vp.y) * Mathf.Rad2Deg * -1;
 
         Quaternion rotation = Quaternion.AngleAxis(zrotation,Vector3.forward);
 
