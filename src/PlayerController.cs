@@ -133,9 +133,7 @@ public class PlayerController : MonoBehaviour
         float lifetime = 0.5f * rigit2D.velocity.magnitude + 0.5f;
 
         
-       var l = this.GetComponent<ParticleSystem>().startLifetime;
-       l = lifetime;
-       this.GetComponent<ParticleSystem>().startLifetime = l;
+        this.GetComponent<ParticleSystem>().startLifetime = lifetime;
 
         // The trail stops when no jumps are left. Touching anything or taking damage resets the
         // count and starts it again.

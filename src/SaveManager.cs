@@ -108,8 +108,6 @@ public class SaveManager : MonoBehaviour
         wr.Write(json);
         wr.Flush();
         wr.Close();
-        
-        return;
     }
 
     public SaveData Load()
