@@ -11,11 +11,11 @@ public class GameDirector : MonoBehaviour
 {
     //GameStart
     bool gof = true;
-    /// <summary>
-    /// Read by other scripts; gamef gates the guard and guard effect updates, so clearing it
-    /// freezes guarding.
-    /// </summary>
     public bool rayf = false;
+    /// <summary>
+    /// Read by other scripts: steering, guarding, the ability, beams and the gauges run only while
+    /// it is set.
+    /// </summary>
     public bool gamef = false;
     /// <summary>
     /// startf stays false until the lead-in ends, so the save block in Update cannot fire before

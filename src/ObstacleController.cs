@@ -57,7 +57,7 @@ public class ObstacleController : MonoBehaviour
             {
                 rgbody.bodyType = RigidbodyType2D.Dynamic;
                 Vector3 d = this.transform.position - playerPos;
-                // Force = d·vecsize/|d|³, so its size is vecsize/|d²|, an inverse-square push away
+                // Force = d·vecsize/|d|³, so its size is vecsize/|d|², an inverse-square push away
                 // from the player. If the obstacle sits exactly on the player this divides by
                 // zero.
                 rgbody.AddForce(d * vecsize / (d.magnitude * d.magnitude * d.magnitude));
